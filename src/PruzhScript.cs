@@ -1,0 +1,44 @@
+using UnityEngine;
+
+
+public class PruzhScript : MonoBehaviour
+{
+    public Animator animator;
+    public PhysicsMaterial2D pruzh;
+    public bool leftPool;
+
+    void Start()
+    {
+        animator = GetComponent<Animator>();
+    }
+
+    /// <summary>
+    /// Every body that hits the spring gets a fixed push, left when leftPool is set. A body under
+    /// mass 30 sets the shared material's bounciness to 0.
+    /// </summary>
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (leftPool)
+        {
+            collision.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(-6000, 3000));
+        }
+        else
+        {
+            collision.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(6000, 3000));
+        }
+        if (collision.gameObject.GetComponent<Rigidbody2D>().mass < 30)
+        {
+            pruzh.bounciness = 0;
+        }
+        animator.SetBool("col", true);
+    }
+
+    /// <summary>
+    /// Restores bounciness 4.1 on exit; the material asset is shared by everything that uses it.
+    /// </summary>
+    void OnCollisionExit2D(Collision2D collision)
+    {
+        pruzh.bounciness = 4.1f;
+        animator.SetBool("col", false);
+    }
+}
