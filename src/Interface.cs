@@ -138,8 +138,7 @@ public class Interface : MonoBehaviour
         }
 
 		// Ragdoll and vehicle are spawned at runtime, so the body that takes the push is looked up
-		// by name each frame. With isSit false the else branch replaces any "bodypart" pick with
-		// "headpart".
+		// by name each frame: crouching pushes "bodypart", sitting "bodypart (1)", standing "headpart".
 		if (sp.instantiated) {
 			if (isRak){
 				g = GameObject.Find ("bodypart");
@@ -147,7 +146,7 @@ public class Interface : MonoBehaviour
 					rb = g.GetComponent<Rigidbody2D> ();
 				}
 			}
-			if (isSit){
+			else if (isSit){
 				g = GameObject.Find ("bodypart (1)");
 				if (GameObject.Find ("bodypart (1)")) {
 					rb = g.GetComponent<Rigidbody2D> ();

@@ -9,9 +9,7 @@ public class PushScript : MonoBehaviour {
 		pushed = false;
 	}
 	 
-	/// <summary>
-	/// No trigger handling, so pushed stays false.
-	/// </summary>
 	void OnTriggerEnter2D(Collider2D trigger){
+		pushed = true;
 	}
 }

@@ -9,7 +9,7 @@ public static class Save
     public static int coins;
     public static int[] coinsPicked;
     public static int[] enteredLvls;
-    public static int[] levelPrices;
+    public static int[] levelPrices = new[] { 0, 500, 1000, 1500, 2000, 2500, 3000, 3500, 4000, 4500, 5000 };
     public static int step = 0;
     public static bool mute = false;
     public static int[] carPrice = new[] { 2, 5, 7, 9, 10, 15 };

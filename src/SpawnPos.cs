@@ -161,8 +161,8 @@ public class SpawnPos : MonoBehaviour
         {
             if (car1Checked)
             {
-                // The rider is respawned on foot first, and then the vehicle object with this
-                // button's tag is destroyed.
+                // The rider is respawned on foot first, and then the vehicle, tagged "car", is
+                // destroyed.
                 HandsForward();
                 shop.SetActive(false);
                 GameObject checkD = GameObject.FindGameObjectWithTag("car");
@@ -182,7 +182,7 @@ public class SpawnPos : MonoBehaviour
             {
                 HandsForward();
                 shop.SetActive(false);
-                GameObject checkD = GameObject.FindGameObjectWithTag("skate");
+                GameObject checkD = GameObject.FindGameObjectWithTag("car");
                 Destroy(checkD);
                 skateChecked = false;
             }
@@ -199,7 +199,7 @@ public class SpawnPos : MonoBehaviour
             {
                 HandsForward();
                 shop.SetActive(false);
-                GameObject checkD = GameObject.FindGameObjectWithTag("samokat");
+                GameObject checkD = GameObject.FindGameObjectWithTag("car");
                 Destroy(checkD);
                 samokatChecked = false;
             }
@@ -216,7 +216,7 @@ public class SpawnPos : MonoBehaviour
             {
                 HandsForward();
                 shop.SetActive(false);
-                GameObject checkD = GameObject.FindGameObjectWithTag("telezh");
+                GameObject checkD = GameObject.FindGameObjectWithTag("car");
                 Destroy(checkD);
                 telezhChecked = false;
             }
@@ -233,7 +233,7 @@ public class SpawnPos : MonoBehaviour
             {
                 HandsForward();
                 shop.SetActive(false);
-                GameObject checkD = GameObject.FindGameObjectWithTag("velo");
+                GameObject checkD = GameObject.FindGameObjectWithTag("car");
                 Destroy(checkD);
                 veloChecked = false;
             }
@@ -250,7 +250,7 @@ public class SpawnPos : MonoBehaviour
             {
                 HandsForward();
                 shop.SetActive(false);
-                GameObject checkD = GameObject.FindGameObjectWithTag("moto");
+                GameObject checkD = GameObject.FindGameObjectWithTag("car");
                 Destroy(checkD);
                 motoChecked = false;
             }

@@ -25,11 +25,13 @@ public class mainMenuScript : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        // No "sv" key means first run: store 0 and start with 15 empty coin slots.
+        // No "sv" key means first run: store 0 and start with 15 empty coin slots and no
+        // entered levels.
         if (PlayerPrefs.HasKey("sv") == false)
         {
             PlayerPrefs.SetInt("sv", 0);
             Save.coinsPicked = new int[15];
+            Save.enteredLvls = new int[SceneManager.sceneCountInBuildSettings - 1];
         }
         else if (Save.gameStarted == true)
         {
