@@ -117,7 +117,7 @@ public static class Host
     static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
-        if (parent != null) go.transform.SetParent(parent.transform);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
         return go;
     }
 
