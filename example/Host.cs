@@ -23,7 +23,9 @@ public static class Host
         while (!Engine.quit && (line = Console.ReadLine()) != null)
         {
             if (Console.IsInputRedirected) Console.WriteLine("> " + line);
-            var reply = Do(line);
+            string reply;
+            try { reply = Do(line); }
+            catch (Exception e) { reply = "cannot do that: " + e.Message; }
             if (reply != "") Console.WriteLine(reply);
         }
     }
