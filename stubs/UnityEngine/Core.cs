@@ -47,7 +47,7 @@ namespace UnityEngine
             if (obj is GameObject go) Engine.kept.Add(go);
         }
 
-        /// <summary>The components of type T on active objects of the loaded scenes.</summary>
+        /// <summary>The components of type T on active objects of the loaded scenes, depth first.</summary>
         public static T[] FindObjectsOfType<T>() where T : Component =>
             Engine.roots.ToList().SelectMany(r => r.GetComponentsInChildren<T>()).ToArray();
     }
@@ -113,8 +113,8 @@ namespace UnityEngine
                 b.Send(methodName, value);
         }
 
-        public static GameObject Find(string name) => Engine.All().FirstOrDefault(g => g.name == name);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.All().FirstOrDefault(g => g.tag == tag);
+        public static GameObject Find(string name) => FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject;
+        public static GameObject FindGameObjectWithTag(string tag) => FindObjectsOfType<Transform>().FirstOrDefault(t => t.tag == tag)?.gameObject;
     }
 
     public class Component : Object
@@ -283,7 +283,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frameCount++;
-            var behaviours = Behaviours();
+            var behaviours = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (var b in behaviours)
                 if (!b.started && Live(b)) { b.started = true; b.Send("Start"); }
             foreach (var b in behaviours)
@@ -309,13 +309,6 @@ namespace UnityEngine
         }
 
         static bool Live(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
-
-        internal static List<MonoBehaviour> Behaviours() =>
-            roots.ToList().SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()).ToList();
-
-        /// <summary>Every active object of the loaded scenes, depth first.</summary>
-        internal static IEnumerable<GameObject> All() =>
-            roots.ToList().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
 
         static void Load(int index)
         {

@@ -29,7 +29,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (var b in Engine.Behaviours()) b.Send("OnApplicationQuit");
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>()) b.Send("OnApplicationQuit");
             PlayerPrefs.Save();
             Engine.quit = true;
         }
