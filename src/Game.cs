@@ -38,7 +38,6 @@ public class Game : MonoBehaviour
     {
         this.rb = GetComponent<Rigidbody2D>();
         this.hj = GetComponent<HingeJoint2D>();
-        ScoreStatic.score.scoreInt = Save.score;
     }
 
     // Update is called once per frame
@@ -90,13 +89,11 @@ public class Game : MonoBehaviour
                 slowTime = 2f;
                 Time.timeScale = 0.1f;
                 StartCoroutine("stay");
-                // The hinge is disabled just before this, so the zoom check below it can never
-                // pass.
-                hj.enabled = false;
                 if (!camsizedf && hj.enabled && Camera.main.orthographicSize <= 2.2)
                 {
                     camsizedf = true;
                 }
+                hj.enabled = false;
                 if (!isBody)
                 {
                     go.SetActive(true);

@@ -157,6 +157,14 @@ public class SpawnPos : MonoBehaviour
     /// </summary>
     public void chooseCar(Button b)
     {
+        car1Checked &= b.name == "Button6";
+        skateChecked &= b.name == "Button1";
+        samokatChecked &= b.name == "Button2";
+        telezhChecked &= b.name == "Button3";
+        veloChecked &= b.name == "Button4";
+        motoChecked &= b.name == "Button5";
+        pose = 0;
+        poseBtn.gameObject.GetComponent<Image>().sprite = pose2;
         if (b.name == "Button6")
         {
             if (car1Checked)

@@ -60,6 +60,7 @@ public class mainMenuScript : MonoBehaviour
                 Save.coins = PlayerPrefs.GetInt("coins");
             }
         }
+        Save.gameStarted = false;
 
         // Guard so ads start once however often the menu loads.
         if (AdmobScript.adStarted == false)

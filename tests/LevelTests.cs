@@ -67,6 +67,16 @@ public class LevelTests : Play
         Do("frames 30");
         Assert.True(ScoreStatic.score.wasKicked);
         Assert.Equal(new Vector2(0, 0), push.force);
+
+        foreach (var buttons in new[] { "61", "161" })
+        {
+            Do("click pause", "frames 1", "click repeat", "frames 2");
+            foreach (var button in buttons)
+                Do("click Shop", "frames 1", "click Button" + button, "frames 2");
+            Do("press Scrollbar");
+            Assert.NotNull(Find("HandsForwardSkate(Clone)"));
+            Assert.False(Get<Rigidbody2D>("skate(Clone)").isKinematic);
+        }
     }
 
     [Fact]
@@ -132,7 +142,9 @@ public class LevelTests : Play
     {
         Save.coins = 5;
         ToLevel(1);
-        Do("click Shop", "frames 1", "click Button2", "frames 1", "click Pose", "frames 1");
+        Do("click Pose", "frames 2", "click Pose", "frames 2", "click Shop", "frames 1", "click Button2", "frames 1");
+        Assert.Equal("pose2", Get<Image>("Pose").sprite.name);
+        Do("click Pose", "frames 1");
         Assert.NotNull(Find("SitOnAssSamokat(Clone)"));
         Assert.Equal(1, Count("samokat(Clone)"));
         Do("click Pose", "frames 2");
@@ -146,6 +158,7 @@ public class LevelTests : Play
     [Fact]
     public void RunEndsWithCountdownPanelAndOneSave()
     {
+        Boot("sv=900");
         ToLevel(1);
         Do("press Scrollbar", "hit headpart earth 16.7");
         for (int i = 0; i < 600 && Find("countdown") == null; i++)
@@ -158,12 +171,12 @@ public class LevelTests : Play
         Assert.Null(Find("score"));
         Assert.Null(Find("Pose"));
         Assert.Equal("112", Get<Text>("ScoreEnd").text);
-        Assert.Equal(112, Save.score);
-        Assert.Equal("112", Saved("sv"));
+        Assert.Equal(1012, Save.score);
+        Assert.Equal("1012", Saved("sv"));
         Assert.Equal("1", Saved("lvl0"));
         Assert.False(Get<Image>("pause").enabled);
         Do("frames 100");
-        Assert.Equal(112, Save.score);
+        Assert.Equal(1012, Save.score);
         Assert.Equal(2.5f, Camera.main.orthographicSize, 1);
     }
 

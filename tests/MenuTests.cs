@@ -20,6 +20,11 @@ public class MenuTests : Play
         Assert.Equal(1, Save.enteredLvls[2]);
         Assert.Equal(1, Save.coinsPicked[3]);
         Assert.Equal(4, Save.coins);
+        ToLevel(1);
+        Do("touch headpart coin", "click pause", "frames 1", "click tomenu", "frames 3");
+        Assert.Equal(300, Save.score);
+        Assert.Equal(5, Save.coins);
+        Assert.Equal(1, Save.coinsPicked[0]);
     }
 
     [Fact]
