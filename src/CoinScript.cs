@@ -16,10 +16,13 @@ public class CoinScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Any trigger collider collects the coin.
+    /// The first trigger collider collects the coin; one more before the deferred Destroy finds
+    /// it picked.
     /// </summary>
     void OnTriggerEnter2D(Collider2D trigger)
     {
+        if (Save.coinsPicked[index] == 1)
+            return;
         Save.coinsPicked[index] = 1;
         Save.coins++;
         Destroy(gameObject);

@@ -116,10 +116,10 @@ public class Game : MonoBehaviour
                 StartCoroutine("noSound");
             }
 
-            slowTime = 1f;
+            slowTime = Time.timeScale < .5f ? slowTime : 1f;
             if (velocity >= 15f)
             {
-                Time.timeScale = .5f;
+                Time.timeScale = Mathf.Min(Time.timeScale, .5f);
                 StartCoroutine("stay");
                 if (!camsizedf) {
                     Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, 4, 3 * Time.deltaTime);
@@ -181,10 +181,10 @@ public class Game : MonoBehaviour
         if (velocity > 3 && !colstay && (col.gameObject.tag == "thorns"
                                                  ))
         {
-            slowTime = 1f;
+            slowTime = Time.timeScale < .5f ? slowTime : 1f;
             if (velocity >= 15f)
             {
-                Time.timeScale = .5f;
+                Time.timeScale = Mathf.Min(Time.timeScale, .5f);
                 StartCoroutine("stay");
                 if (!camsizedf)
                 {

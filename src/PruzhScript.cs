@@ -6,6 +6,7 @@ public class PruzhScript : MonoBehaviour
     public Animator animator;
     public PhysicsMaterial2D pruzh;
     public bool leftPool;
+    int touching;
 
     void Start()
     {
@@ -30,14 +31,18 @@ public class PruzhScript : MonoBehaviour
         {
             pruzh.bounciness = 0;
         }
+        touching++;
         animator.SetBool("col", true);
     }
 
     /// <summary>
-    /// Restores bounciness 4.1 on exit; the material asset is shared by everything that uses it.
+    /// Restores bounciness 4.1 when the last body leaves; the material asset is shared by
+    /// everything that uses it.
     /// </summary>
     void OnCollisionExit2D(Collision2D collision)
     {
+        if (--touching > 0)
+            return;
         pruzh.bounciness = 4.1f;
         animator.SetBool("col", false);
     }

@@ -685,7 +685,7 @@ public class SpawnPos : MonoBehaviour
                     poseBtn.gameObject.GetComponent<Image>().sprite = pose2;
                     break;
                 case 1:
-                    poseBtn.gameObject.GetComponent<Image>().sprite = pose3;
+                    poseBtn.gameObject.GetComponent<Image>().sprite = pose1;
                     SitSamokat();
                     break;
                 

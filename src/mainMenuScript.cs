@@ -77,7 +77,7 @@ public class mainMenuScript : MonoBehaviour
         }
         else
         {
-            soundBtn.gameObject.GetComponent<Image>().sprite = soundOff;
+            soundBtn.gameObject.GetComponent<Image>().sprite = Save.mute ? soundOff : soundOn;
         }
         fon = GameObject.Find("menuSnd(Clone)");
     }

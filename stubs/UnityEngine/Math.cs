@@ -81,5 +81,6 @@ namespace UnityEngine
         public static float MoveTowards(float current, float target, float maxDelta) =>
             Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
         public static float Round(float f) => (float)Math.Round(f);
+        public static float Min(float a, float b) => Math.Min(a, b);
     }
 }
