@@ -132,7 +132,6 @@ public class Interface : MonoBehaviour
         if (tap)
         {
             sp.kinematic = false;
-            sp.kinematic = false;
             startEndTimer = true;
             tap = false;
         }
@@ -235,9 +234,8 @@ public class Interface : MonoBehaviour
                     onEndGame();
                     // Pushes the object named "netBG" back on z, to 678; its x and y are taken
                     // from world position and written as local position.
-                    float val = 678;
-                    Transform EcrName = GameObject.Find("netBG").transform;
-                    EcrName.localPosition = new Vector3(EcrName.position.x, EcrName.position.y, val);
+                    Transform netBG = GameObject.Find("netBG").transform;
+                    netBG.localPosition = new Vector3(netBG.position.x, netBG.position.y, 678);
                 }
                 end++;
                 // end panel
@@ -312,8 +310,7 @@ public class Interface : MonoBehaviour
     private void _endPanel() {
         var canvas = GameObject.Find("Canvas").gameObject;
         var ePan = Resources.Load("EndPanel") as GameObject;
-        var eP = Instantiate(ePan, canvas.gameObject.transform.position, Quaternion.identity) as GameObject;
-        endPanel = eP;
+        endPanel = Instantiate(ePan, canvas.gameObject.transform.position, Quaternion.identity);
         nextLvl = GameObject.Find("nextLvl").gameObject.GetComponent<Button>();
         nextLvl.GetComponent<Button>().onClick.AddListener(nextLvlClick);
         nextLvl.gameObject.SetActive(false);
