@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -49,7 +48,7 @@ public class AudioController : MonoBehaviour
         GameObject blackpnl = Resources.Load("blackPnl") as GameObject;
         // The panel is parented to the canvas without keeping world position, so it takes the
         // canvas's UI layout.
-        blackpnl = Instantiate(blackpnl, canvas.gameObject.GetComponent<Transform>(), false) as GameObject;
+        blackpnl = Instantiate(blackpnl, canvas.gameObject.GetComponent<Transform>(), false);
         blackpnl.GetComponent<Transform>().SetParent(canvas.GetComponent<Transform>());
         GameObject.Destroy(blackpnl, 1.6f);
     }
@@ -78,33 +77,22 @@ public class AudioController : MonoBehaviour
         {
             // Both menu scenes map to the menu music. Every other scene, including one with no
             // name, gets the game music.
-            var dict =new Dictionary<string, int>(2);
-            dict.Add("selectLvl",0);
-            dict.Add("mainMenu",1);
-            
-            string sceneName = Application.loadedLevelName;
-            int sceneIndex;
-            if (sceneName != null && dict.TryGetValue(sceneName, out sceneIndex)) {
-                switch (sceneIndex)
-                {
-                    case 0:
-                        name = "menuSnd";
-                        break;
-                    case 1:
-                        name = "menuSnd";
-                        break;
-                    default:
-                        name = "gameSnd";
-                        break;
-                }
-            }
-            else {
-                name = "gameSnd";
+            switch (Application.loadedLevelName)
+            {
+                case "selectLvl":
+                    name = "menuSnd";
+                    break;
+                case "mainMenu":
+                    name = "menuSnd";
+                    break;
+                default:
+                    name = "gameSnd";
+                    break;
             }
         }
         // Clips live as prefabs under Resources, so renaming a prefab breaks the lookup.
         GameObject audio = Resources.Load(name) as GameObject;
-        audio = Instantiate(audio, new Vector3(0, 0), Quaternion.identity) as GameObject;
+        audio = Instantiate(audio, new Vector3(0, 0), Quaternion.identity);
         audio.GetComponent<AudioSource>().volume = 0.3f;
         audio.GetComponent<AudioSource>().Play();
         // One-shot effects are removed after 2 seconds. Music objects stay until showPanel

@@ -211,7 +211,7 @@ public class Game : MonoBehaviour
                     GameObject gol = Resources.Load("redScull") as GameObject;
                     GameObject go =
                         Instantiate(gol, this.rb.gameObject.transform.position,
-                            Quaternion.identity) as GameObject;
+                            Quaternion.identity);
                     go.gameObject.transform.parent = this.rb.gameObject.transform;
                     go.gameObject.GetComponent<Transform>().localRotation = Quaternion.Euler(0, 0, 0);
                     go.gameObject.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
