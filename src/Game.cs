@@ -150,10 +150,10 @@ public class Game : MonoBehaviour
                 // index 0.
                 for (int i = 0; i < 11; i++)
                 {
-                    var boss = ragdoll.gameObject.transform
+                    var bruise = ragdoll.gameObject.transform
                         .GetChild(i).transform.GetChild(0).gameObject;
-                    boss.SetActive(true);
-                    StartCoroutine(deleteBone(boss));
+                    bruise.SetActive(true);
+                    StartCoroutine(deleteBone(bruise));
                 }
             }
             if (isLeg1 || isLeg2)
@@ -208,13 +208,13 @@ public class Game : MonoBehaviour
                 {
                     ScoreStatic.score.scoreInt += (int)velocity * 75;
                     ScoreStatic.score.perelom++;
-                    GameObject gol = Resources.Load("redScull") as GameObject;
-                    GameObject go =
-                        Instantiate(gol, this.rb.gameObject.transform.position,
+                    GameObject redScull = Resources.Load("redScull") as GameObject;
+                    GameObject scull =
+                        Instantiate(redScull, this.rb.gameObject.transform.position,
                             Quaternion.identity);
-                    go.gameObject.transform.parent = this.rb.gameObject.transform;
-                    go.gameObject.GetComponent<Transform>().localRotation = Quaternion.Euler(0, 0, 0);
-                    go.gameObject.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
+                    scull.gameObject.transform.parent = this.rb.gameObject.transform;
+                    scull.gameObject.GetComponent<Transform>().localRotation = Quaternion.Euler(0, 0, 0);
+                    scull.gameObject.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
                 }
                 if (isBody)
                 {
